@@ -1,5 +1,5 @@
-// A plain stand-in for the Unity engine, not the engine: only what the game's scripts, the example and
-// the tests call. No rendering, sound or physics; Engine is the host side that builds scenes and runs frames.
+// A plain stand-in for the Unity engine: only what the scripts, the example and the tests call. No
+// rendering, sound or physics; Engine is the host side, which builds the scenes and runs the frames.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -22,7 +22,6 @@ namespace UnityEngine
         public static Vector3 zero { get { return new Vector3(); } }
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
-        public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator *(Vector3 a, float k) { return new Vector3(a.x * k, a.y * k, a.z * k); }
     }
 
@@ -30,32 +29,22 @@ namespace UnityEngine
     {
         public Vector3 eulerAngles;
         public static Quaternion identity { get { return new Quaternion(); } }
-        public static Quaternion Euler(float x, float y, float z)
-        {
-            Quaternion q = new Quaternion();
-            q.eulerAngles = new Vector3(x, y, z);
-            return q;
-        }
+        public static Quaternion Euler(float x, float y, float z) { return new Quaternion { eulerAngles = new Vector3(x, y, z) }; }
     }
 
     public struct Color
     {
-        public float r, g, b;
-        public Color(float r, float g, float b) { this.r = r; this.g = g; this.b = b; }
-        public override string ToString()
-        {
-            return string.Format("#{0:X2}{1:X2}{2:X2}", (int)Math.Round(r * 255), (int)Math.Round(g * 255), (int)Math.Round(b * 255));
-        }
+        public int rgb;
+        public override string ToString() { return "#" + rgb.ToString("X6"); }
     }
 
     public static class ColorUtility
     {
         public static bool TryParseHtmlString(string htmlString, out Color color)
         {
-            int rgb = 0;
-            bool ok = htmlString.Length == 7 && htmlString[0] == '#'
-                && int.TryParse(htmlString.Substring(1), NumberStyles.HexNumber, null, out rgb);
-            color = new Color((rgb >> 16) / 255f, (rgb >> 8 & 255) / 255f, (rgb & 255) / 255f);
+            int rgb;
+            bool ok = int.TryParse(htmlString.TrimStart('#'), NumberStyles.HexNumber, null, out rgb);
+            color = new Color { rgb = rgb };
             return ok;
         }
     }
@@ -80,27 +69,17 @@ namespace UnityEngine
 
     public static class PlayerPrefs
     {
-        static Dictionary<string, string> strings = new Dictionary<string, string>();
-        static Dictionary<string, int> ints = new Dictionary<string, int>();
-        public static string GetString(string key, string defaultValue)
-        {
-            string value;
-            return strings.TryGetValue(key, out value) ? value : defaultValue;
-        }
-        public static void SetString(string key, string value) { strings[key] = value; }
-        public static int GetInt(string key, int defaultValue)
-        {
-            int value;
-            return ints.TryGetValue(key, out value) ? value : defaultValue;
-        }
-        public static void SetInt(string key, int value) { ints[key] = value; }
+        static Dictionary<string, object> prefs = new Dictionary<string, object>();
+        public static string GetString(string key, string defaultValue) { return prefs.ContainsKey(key) ? (string)prefs[key] : defaultValue; }
+        public static void SetString(string key, string value) { prefs[key] = value; }
+        public static int GetInt(string key, int defaultValue) { return prefs.ContainsKey(key) ? (int)prefs[key] : defaultValue; }
+        public static void SetInt(string key, int value) { prefs[key] = value; }
     }
 
     public enum KeyCode { Space, W, A, S, D }
 
     public static class Input
     {
-        // Keys pressed and released for the next frame; the host fills them, the frame clears them.
         public static HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
@@ -118,11 +97,7 @@ namespace UnityEngine
 
     public static class AudioSource
     {
-        // There is no sound device: the clip's name is printed instead.
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1)
-        {
-            Console.WriteLine("sound: " + clip.name);
-        }
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1) { Console.WriteLine("sound: " + clip.name); }
     }
 
     public class WaitForSeconds
@@ -158,18 +133,10 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() where T : Component
         {
-            T found = GetComponent<T>();
-            foreach (Transform child in transform)
-            {
-                if (found == null)
-                {
-                    found = child.gameObject.GetComponentInChildren<T>();
-                }
-            }
-            return found;
+            return GetComponent<T>() ?? transform.Cast<Transform>().Select(c => c.gameObject.GetComponentInChildren<T>()).FirstOrDefault(c => c != null);
         }
 
-        public static GameObject Find(string name) { return Engine.objects.Find(o => o.name == name && !o.destroyed); }
+        public static GameObject Find(string name) { return Engine.objects.Find(o => o.name == name); }
     }
 
     public class Component
@@ -177,7 +144,12 @@ namespace UnityEngine
         public GameObject gameObject;
         public Transform transform { get { return gameObject.transform; } }
         public string tag { get { return gameObject.tag; } }
-        internal Component Clone() { return (Component)MemberwiseClone(); }
+        internal Component Clone(GameObject owner)
+        {
+            Component copy = (Component)MemberwiseClone();
+            copy.gameObject = owner;
+            return copy;
+        }
     }
 
     public class Transform : Component, IEnumerable
@@ -186,7 +158,6 @@ namespace UnityEngine
         public Quaternion rotation;
         public float scale = 1;
         public Transform parent;
-        List<Transform> children = new List<Transform>();
 
         float worldScale { get { return parent == null ? scale : parent.worldScale * scale; } }
         public Vector3 position { get { return parent == null ? localPosition : parent.position + localPosition * parent.worldScale; } }
@@ -195,27 +166,19 @@ namespace UnityEngine
         public void SetParent(Transform p, bool worldPositionStays)
         {
             Vector3 world = position;
-            if (parent != null)
-            {
-                parent.children.Remove(this);
-            }
             parent = p;
-            if (p != null)
+            if (worldPositionStays && p != null)
             {
-                p.children.Add(this);
-                if (worldPositionStays)
-                {
-                    localPosition = (world - p.position) * (1 / p.worldScale);
-                }
+                localPosition = (world + p.position * -1) * (1 / p.worldScale);
             }
         }
 
-        public IEnumerator GetEnumerator() { return children.GetEnumerator(); }
+        public IEnumerator GetEnumerator() { return Engine.objects.Select(o => o.transform).Where(t => t.parent == this).GetEnumerator(); }
     }
 
     public class Collider2D : Component
     {
-        // The box's width and height in world units, around the object's world position.
+        // Width and height in world units, centred on the object.
         public Vector2 size;
         internal bool Touches(Collider2D other)
         {
@@ -230,20 +193,28 @@ namespace UnityEngine
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
-            Engine.timers.Add(new Engine.Timer { owner = this, method = methodName, due = Engine.now + time, rate = repeatRate });
+            Engine.Resume(new Engine.Timer { owner = this, routine = Repeat(methodName, time, repeatRate), due = Engine.now, invoke = true });
         }
-        public void CancelInvoke() { Engine.timers.RemoveAll(t => t.owner == this && t.method != null); }
-        public void StartCoroutine(IEnumerator routine) { Engine.Resume(this, routine); }
+        IEnumerator Repeat(string methodName, float time, float repeatRate)
+        {
+            yield return new WaitForSeconds(time);
+            while (true)
+            {
+                Send(methodName);
+                yield return new WaitForSeconds(repeatRate);
+            }
+        }
+        public void CancelInvoke() { Engine.timers.RemoveAll(t => t.owner == this && t.invoke); }
+        public void StartCoroutine(IEnumerator routine) { Engine.Resume(new Engine.Timer { owner = this, routine = routine, due = Engine.now }); }
 
+        // The copy joins the scene, its scripts awake at once. The game's prefabs have no children.
         public static GameObject Instantiate(GameObject original)
         {
-            List<MonoBehaviour> scripts = new List<MonoBehaviour>();
-            GameObject copy = Copy(original, scripts);
-            copy.name += "(Clone)";
-            foreach (MonoBehaviour script in scripts)
-            {
-                script.Send("Awake");
-            }
+            GameObject copy = new GameObject(original.name + "(Clone)");
+            copy.tag = original.tag;
+            copy.transform.localPosition = original.transform.localPosition;
+            copy.components.AddRange(original.components.Skip(1).Select(c => c.Clone(copy)));
+            copy.components.OfType<MonoBehaviour>().ToList().ForEach(s => s.Send("Awake"));
             return copy;
         }
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
@@ -253,32 +224,8 @@ namespace UnityEngine
             copy.transform.rotation = rotation;
             return copy;
         }
-        static GameObject Copy(GameObject original, List<MonoBehaviour> scripts)
-        {
-            GameObject copy = new GameObject(original.name);
-            copy.tag = original.tag;
-            copy.transform.localPosition = original.transform.localPosition;
-            copy.transform.rotation = original.transform.rotation;
-            copy.transform.scale = original.transform.scale;
-            foreach (Component c in original.components.Where(c => !(c is Transform)))
-            {
-                Component clone = c.Clone();
-                clone.gameObject = copy;
-                copy.components.Add(clone);
-                if (clone is MonoBehaviour)
-                {
-                    scripts.Add((MonoBehaviour)clone);
-                }
-            }
-            foreach (Transform child in original.transform)
-            {
-                Copy(child.gameObject, scripts).transform.SetParent(copy.transform, false);
-            }
-            return copy;
-        }
         public static void Destroy(GameObject obj) { obj.destroyed = true; }
 
-        // The engine calls a script's own methods, private ones too, by name.
         internal void Send(string method, params object[] args)
         {
             MethodInfo m = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
@@ -289,7 +236,7 @@ namespace UnityEngine
         }
     }
 
-    // The host side: scene builders by build index, the scene's objects, and one frame at a time.
+    // The host side: scene builders by build index, the scene's objects, one frame at a time.
     public static class Engine
     {
         public static Action[] scenes;
@@ -299,26 +246,24 @@ namespace UnityEngine
         internal static int load = -1;
         static HashSet<Tuple<Collider2D, Collider2D>> touching = new HashSet<Tuple<Collider2D, Collider2D>>();
 
+        // A coroutine, or a repeating invoke run as one, due on the scaled clock.
         internal class Timer
         {
             public MonoBehaviour owner;
-            public string method;
             public IEnumerator routine;
             public double due;
-            public float rate;
+            public bool invoke;
         }
 
-        public static List<T> All<T>() where T : Component
-        {
-            return objects.ToArray().SelectMany(o => o.components.OfType<T>()).ToList();
-        }
+        public static List<T> All<T>() where T : Component { return objects.SelectMany(o => o.components.OfType<T>()).ToList(); }
 
-        internal static void Resume(MonoBehaviour owner, IEnumerator routine)
+        internal static void Resume(Timer timer)
         {
-            if (routine.MoveNext())
+            timers.Remove(timer);
+            if (timer.routine.MoveNext())
             {
-                WaitForSeconds wait = routine.Current as WaitForSeconds;
-                timers.Add(new Timer { owner = owner, routine = routine, due = now + (wait == null ? 0 : wait.seconds) });
+                timer.due += ((WaitForSeconds)timer.routine.Current).seconds;
+                timers.Add(timer);
             }
         }
 
@@ -341,28 +286,17 @@ namespace UnityEngine
                 s.Send("Start");
             }
             All<MonoBehaviour>().ForEach(s => s.Send("Update"));
-            foreach (Timer t in timers.ToArray())
+            foreach (Timer t in timers.Where(t => t.due <= now + 1e-6).ToList())
             {
-                if (timers.Contains(t) && t.due <= now + 1e-6)
+                if (timers.Contains(t))
                 {
-                    if (t.method == null)
-                    {
-                        timers.Remove(t);
-                        Resume(t.owner, t.routine);
-                    }
-                    else
-                    {
-                        t.due += t.rate;
-                        t.owner.Send(t.method);
-                    }
+                    Resume(t);
                 }
             }
-            List<Collider2D> colliders = All<Collider2D>();
-            for (int i = 0; i < colliders.Count; i++)
+            foreach (Collider2D a in All<Collider2D>())
             {
-                for (int j = i + 1; j < colliders.Count; j++)
+                foreach (Collider2D b in All<Collider2D>().Where(b => b != a))
                 {
-                    Collider2D a = colliders[i], b = colliders[j];
                     if (!a.Touches(b))
                     {
                         touching.Remove(Tuple.Create(a, b));
@@ -370,7 +304,6 @@ namespace UnityEngine
                     else if (touching.Add(Tuple.Create(a, b)))
                     {
                         a.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(s => s.Send("OnTriggerEnter2D", b));
-                        b.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(s => s.Send("OnTriggerEnter2D", a));
                     }
                 }
             }
@@ -385,7 +318,6 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        // Takes effect at the start of the next frame, never in the middle of one.
         public static void LoadScene(int sceneBuildIndex) { Engine.load = sceneBuildIndex; }
     }
 }
@@ -400,7 +332,7 @@ namespace UnityEngine.UI
     public class Image : Component
     {
         public Sprite sprite;
-        public Color color = new Color(1, 1, 1);
+        public Color color = new Color { rgb = 0xFFFFFF };
         public bool enabled = true;
     }
 }
