@@ -54,11 +54,13 @@ public class text : MonoBehaviour
         }
         else if (score < 800)
         {
+            levelText.text = "阶段3";
             ColorUtility.TryParseHtmlString("#99FEFF", out color);
             BG.color = color;
         }
         else
         {
+            levelText.text = "阶段4";
             ColorUtility.TryParseHtmlString("#FFA099", out color);
             BG.color = color;
         }
