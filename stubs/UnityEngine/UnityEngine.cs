@@ -293,9 +293,10 @@ namespace UnityEngine
                     Resume(t);
                 }
             }
-            foreach (Collider2D a in All<Collider2D>())
+            List<Collider2D> colliders = All<Collider2D>();
+            foreach (Collider2D a in colliders)
             {
-                foreach (Collider2D b in All<Collider2D>().Where(b => b != a))
+                foreach (Collider2D b in colliders.Where(b => b != a))
                 {
                     if (!a.Touches(b))
                     {
