@@ -109,7 +109,7 @@ namespace UnityEngine
     public class GameObject
     {
         public string name;
-        public string tag = "Untagged";
+        public string tag;
         public Transform transform;
         internal List<Component> components = new List<Component>();
         internal bool destroyed;
@@ -286,13 +286,7 @@ namespace UnityEngine
                 s.Send("Start");
             }
             All<MonoBehaviour>().ForEach(s => s.Send("Update"));
-            foreach (Timer t in timers.Where(t => t.due <= now + 1e-6).ToList())
-            {
-                if (timers.Contains(t))
-                {
-                    Resume(t);
-                }
-            }
+            timers.Where(t => t.due <= now + 1e-6).ToList().ForEach(Resume);
             List<Collider2D> colliders = All<Collider2D>();
             foreach (Collider2D a in colliders)
             {
