@@ -12,6 +12,8 @@ public class Snake : MonoBehaviour
 {
     private int x;
     private int y;
+    private int lastX;
+    private int lastY;
     private int speed = 30;
     private Vector3 headpos;
     public GameObject[] bodys;
@@ -50,7 +52,7 @@ public class Snake : MonoBehaviour
         // restarting.
         InvokeRepeating("move", 0, 0.2f);
         x = 0;
-        y = speed;
+        lastY = y = speed;
         headpos = new Vector3();
         head = GameObject.Find("Canvas").transform;
         bodyTransform = new List<Transform>();
@@ -72,28 +74,28 @@ public class Snake : MonoBehaviour
             InvokeRepeating("move", 0, 0.2f);
         }
        
-        // Reversal is refused by comparing with the opposite direction, e.g. W is ignored while y
+        // Reversal is refused by comparing with the last step taken, e.g. W is ignored while lastY
         // == -speed.
-        if (Input.GetKeyDown(KeyCode.W) && y != -speed && !text.Instance.isPaues)
+        if (Input.GetKeyDown(KeyCode.W) && lastY != -speed && !text.Instance.isPaues)
         {
             transform.rotation = Quaternion.Euler(0, 0, 0);
             x = 0;
             y = speed;
             
         }
-        if (Input.GetKeyDown(KeyCode.A) && x != speed && !text.Instance.isPaues)
+        if (Input.GetKeyDown(KeyCode.A) && lastX != speed && !text.Instance.isPaues)
         {
             transform.rotation = Quaternion.Euler(0, 0, 90);
             x = -speed;
             y = 0;
         }
-        if (Input.GetKeyDown(KeyCode.S) && y != speed && !text.Instance.isPaues)
+        if (Input.GetKeyDown(KeyCode.S) && lastY != speed && !text.Instance.isPaues)
         {
             transform.rotation = Quaternion.Euler(0, 0, 180);
             x = 0;
             y = -speed;
         }
-        if (Input.GetKeyDown(KeyCode.D) && x != -speed && !text.Instance.isPaues)
+        if (Input.GetKeyDown(KeyCode.D) && lastX != -speed && !text.Instance.isPaues)
         {
             transform.rotation = Quaternion.Euler(0, 0, -90);
             x = speed;
@@ -102,6 +104,8 @@ public class Snake : MonoBehaviour
     }
     void move()
     {
+        lastX = x;
+        lastY = y;
         // The old head position becomes the first segment's position, so each segment takes its
         // predecessor's previous spot.
         headpos = this.gameObject.transform.localPosition;

@@ -92,7 +92,7 @@ public class GameTests
     {
         Run("play", "s", "wait 0.2");
         Assert.Equal("0 60 0", At("snake"));
-        Run("d", "wait 0.2");
+        Run("d", "s", "wait 0.2");
         Assert.Equal("30 60 -90", At("snake"));
         Run("space down", "wait 0.32");
         Assert.Equal("120 60 -90", At("snake"));
