@@ -93,6 +93,7 @@ public class text : MonoBehaviour
     }
     public void OnClick()
     {
+        Time.timeScale = 1;
         SceneManager.LoadScene(0);
     }
 }

@@ -182,7 +182,9 @@ public class GameTests
     {
         Run("play");
         Treat(60);
-        Run("wait 1.6", "home");
+        Run("wait 1.6", "pause", "home");
         Assert.Equal("上次：长度1，得分10", Label("lastScore"));
+        Run("play", "wait 0.2");
+        Assert.Equal("0 60 0", At("snake"));
     }
 }
