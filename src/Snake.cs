@@ -195,7 +195,7 @@ public class Snake : MonoBehaviour
         AudioSource.PlayClipAtPoint(dieAudioClip, Vector3.zero, 200f);
         CancelInvoke();
         isDie = true;
-        GameObject GO = Instantiate(DieBoom);
+        Instantiate(DieBoom);
         PlayerPrefs.SetInt("lasts", text.Instance.score);
         PlayerPrefs.SetInt("lastl", text.Instance.length);
         // Best length is only saved together with a strictly higher best score.
