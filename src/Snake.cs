@@ -20,7 +20,7 @@ public class Snake : MonoBehaviour
     private int maxIndex = 1;
     private int Index;
     private int bodyIndex;
-    private Transform head;
+    private Transform canvas;
     private List<Transform> bodyTransform;
     private bool isDie;
     public GameObject DieBoom;
@@ -54,7 +54,7 @@ public class Snake : MonoBehaviour
         x = 0;
         lastY = y = speed;
         headpos = new Vector3();
-        head = GameObject.Find("Canvas").transform;
+        canvas = GameObject.Find("Canvas").transform;
         bodyTransform = new List<Transform>();
     }
     private void Update()
@@ -180,7 +180,7 @@ public class Snake : MonoBehaviour
     {
         AudioSource.PlayClipAtPoint(eatAudioClip, Vector3.zero);
         GameObject body = Instantiate(bodys[bodyIndex]);
-        body.transform.SetParent(head, false);
+        body.transform.SetParent(canvas, false);
         body.transform.localPosition = new Vector3(2000, 2000, 0);
         bodyTransform.Add(body.transform);
         // Sprites cycle between Index and maxIndex, giving two alternating body images per colour.
