@@ -18,7 +18,7 @@ public class Snake : MonoBehaviour
     private Vector3 headpos;
     public GameObject[] bodys;
     private int maxIndex = 1;
-    private int Index;
+    private int minIndex;
     private int bodyIndex;
     private Transform canvas;
     private List<Transform> bodyTransform;
@@ -34,13 +34,13 @@ public class Snake : MonoBehaviour
         if (PlayerPrefs.GetString("color", "blue") == "blue")
         {
             snakeImage.sprite = snakeImages[0];
-            bodyIndex = Index = 0;
+            bodyIndex = minIndex = 0;
             maxIndex = 1;
         }
         else
         {
             snakeImage.sprite = snakeImages[1];
-            bodyIndex = Index = 2;
+            bodyIndex = minIndex = 2;
             maxIndex = 3;
         }
 
@@ -183,11 +183,11 @@ public class Snake : MonoBehaviour
         body.transform.SetParent(canvas, false);
         body.transform.localPosition = new Vector3(2000, 2000, 0);
         bodyTransform.Add(body.transform);
-        // Sprites cycle between Index and maxIndex, giving two alternating body images per colour.
+        // Sprites cycle between minIndex and maxIndex, giving two alternating body images per colour.
         bodyIndex++;
         if (bodyIndex > maxIndex)
         {
-            bodyIndex = Index;
+            bodyIndex = minIndex;
         }
     }
     void Die()
